@@ -1,0 +1,31 @@
+using MoreMountains.Tools;
+using TMPro;
+using UnityEngine;
+
+namespace RenraTro.SurvivalEndlessGame.UI
+{
+    public class WaveUI : MonoBehaviour, MMEventListener<MMGameEvent>
+    {
+        [SerializeField] private TMP_Text waveLabel = default;
+        
+        private void OnEnable()
+        {
+            this.MMEventStartListening<MMGameEvent>();
+        }
+
+        private void OnDisable()
+        {
+            this.MMEventStopListening<MMGameEvent>();
+        }
+
+        public void OnMMEvent(MMGameEvent eventType)
+        {
+            if(eventType.EventName != GameEvents.WavePreparedEventName)
+                return;
+            
+            int waveNumber = MMSingleton<EndlessGameMode>.Instance.WaveManager.CurrentWave.Number;
+            
+            waveLabel.text = "Wave " + waveNumber;
+        }
+    }
+}
