@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -43,7 +44,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component && pair.Key is not Transform)
                 {
-                    foreach (var field in Engine.SerializedFields(pair.Key.GetType()))
+                    foreach (FieldInfo field in Engine.SerializedFields(pair.Key.GetType()))
                     {
                         field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), map));
                     }
@@ -86,27 +87,7 @@ namespace UnityEngine
 
         private static object Remap(object value, Dictionary<Object, Object> map)
         {
-            if (value is Object reference)
-            {
-                return map.TryGetValue(reference, out Object mapped) ? mapped : reference;
-            }
-            if (value is IList list && (value is Array || value.GetType().IsGenericType))
-            {
-                IList copy = value is Array array ? (IList)array.Clone() : (IList)Activator.CreateInstance(value.GetType());
-                for (int i = 0; i < list.Count; i++)
-                {
-                    if (value is Array)
-                    {
-                        copy[i] = Remap(list[i], map);
-                    }
-                    else
-                    {
-                        copy.Add(Remap(list[i], map));
-                    }
-                }
-                return copy;
-            }
-            return value;
+            return value is Object reference && map.TryGetValue(reference, out Object mapped) ? mapped : value;
         }
 
         public static void Destroy(Object obj)
