@@ -76,6 +76,11 @@ public static class Game
         return Screen();
     }
 
+    /// <summary>
+    /// The live enemies, oldest first.
+    /// </summary>
+    public static Health[] Enemies() => UnityEngine.Object.FindObjectsOfType<Health>().Where(h => h.CompareTag("Enemy")).ToArray();
+
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder($"-- {Time.time:0.###}s");
@@ -97,7 +102,7 @@ public static class Game
         {
             screen.Append("\nbullets: ").AppendJoin("", bullets.Select(b => b.GetComponent<Image>().sprite?.name == "full" ? "#" : "-"));
         }
-        foreach (Health enemy in UnityEngine.Object.FindObjectsOfType<Health>().Where(h => h.CompareTag("Enemy")))
+        foreach (Health enemy in Enemies())
         {
             screen.Append($"\nenemy {enemy.gameObject.name} at {enemy.transform.position}, health {enemy.CurrentHealth}");
         }

@@ -129,7 +129,7 @@ public static class Scenes
         {
             if (handleWeapon.CurrentWeapon.Shoot())
             {
-                Object.FindObjectsOfType<Health>().FirstOrDefault(h => h.CompareTag("Enemy"))?.Damage(10f);
+                Game.Enemies().FirstOrDefault()?.Damage(10f);
             }
         });
         Game.Button("reload", player, _ => handleWeapon.CurrentWeapon.Reload());

@@ -1,7 +1,5 @@
 using System.IO;
-using System.Linq;
 using MoreMountains.Tools;
-using MoreMountains.TopDownEngine;
 using RenraTro.SurvivalEndlessGame;
 using UnityEngine;
 using Xunit;
@@ -43,6 +41,4 @@ public abstract class GameTest : System.IDisposable
     }
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
-
-    protected static Health[] Enemies() => UnityEngine.Object.FindObjectsOfType<Health>().Where(h => h.CompareTag("Enemy")).ToArray();
 }

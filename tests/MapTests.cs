@@ -25,11 +25,11 @@ public class MapTests : GameTest, MMEventListener<MMGameEvent>
         WaveManager waveManager = Find<WaveManager>();
         Assert.Equal(2, waveManager.EnemiesAlive);
         Assert.DoesNotContain("Countdown", Game.Run("wait 5.125"));
-        Assert.Empty(Enemies());
+        Assert.Empty(Game.Enemies());
         Run("wait 1.25");
-        Assert.Single(Enemies());
+        Assert.Single(Game.Enemies());
         Run("wait 1");
-        Assert.Equal(2, Enemies().Length);
+        Assert.Equal(2, Game.Enemies().Length);
         this.MMEventStartListening<MMGameEvent>();
         Run("shoot");
         Assert.Equal(1, waveManager.EnemiesAlive);
@@ -54,7 +54,7 @@ public class MapTests : GameTest, MMEventListener<MMGameEvent>
     {
         Play();
         Run("wait 6.5");
-        Vector3 deathPlace = Enemies()[0].transform.position;
+        Vector3 deathPlace = Game.Enemies()[0].transform.position;
         string screen = Game.Run("shoot");
         Assert.Contains("Money: 5\n", screen);
         Assert.Contains($"floating +5 at {deathPlace}", screen);

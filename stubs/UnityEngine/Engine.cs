@@ -42,10 +42,7 @@ namespace UnityEngine
         /// </summary>
         internal static void LoadScene(string sceneName)
         {
-            foreach (GameObject root in Objects.Where(o => o.transform.parent is null && !o.persistent).ToList())
-            {
-                Object.Destroy(root);
-            }
+            DestroyRoots(keepPersistent: true);
             int first = Objects.Count;
             Building = true;
             scenes[sceneName]();
@@ -61,10 +58,7 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject root in Objects.Where(o => o.transform.parent is null).ToList())
-            {
-                Object.Destroy(root);
-            }
+            DestroyRoots(keepPersistent: false);
             timers.Clear();
             MMEventManager.Clear();
             Time.time = 0f;
@@ -78,8 +72,7 @@ namespace UnityEngine
         /// </summary>
         public static T Prefab<T>(T original) where T : Object
         {
-            GameObject root = original is Component component ? component.gameObject : original as GameObject;
-            foreach (GameObject gameObject in root.GetComponentsInChildren<Transform>().Select(t => t.gameObject))
+            foreach (GameObject gameObject in Object.GameObjectOf(original).GetComponentsInChildren<Transform>().Select(t => t.gameObject))
             {
                 gameObject.inScene = false;
                 Objects.Remove(gameObject);
@@ -109,7 +102,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (MonoBehaviour behaviour in LiveBehaviours().Where(b => !b.started))
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started))
             {
                 if (behaviour.isActiveAndEnabled)
                 {
@@ -117,7 +110,7 @@ namespace UnityEngine
                     Call(behaviour, "Start");
                 }
             }
-            foreach (MonoBehaviour behaviour in LiveBehaviours())
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (behaviour.isActiveAndEnabled)
                 {
@@ -229,9 +222,12 @@ namespace UnityEngine
             }
         }
 
-        private static List<MonoBehaviour> LiveBehaviours()
+        private static void DestroyRoots(bool keepPersistent)
         {
-            return Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            foreach (GameObject root in Objects.Where(o => o.transform.parent is null && !(keepPersistent && o.persistent)).ToList())
+            {
+                Object.Destroy(root);
+            }
         }
     }
 

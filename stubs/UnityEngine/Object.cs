@@ -35,7 +35,7 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = original is Component component ? component.gameObject : original as GameObject;
+            GameObject source = GameObjectOf(original);
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             bool building = Engine.Building;
             Engine.Building = true;
@@ -58,7 +58,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform transform = copy is Component component ? component.transform : (copy as GameObject).transform;
+            Transform transform = GameObjectOf(copy).transform;
             transform.position = position;
             transform.rotation = rotation;
             return copy;
@@ -106,7 +106,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            (target is Component component ? component.gameObject : target as GameObject).transform.root.gameObject.persistent = true;
+            GameObjectOf(target).transform.root.gameObject.persistent = true;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -115,6 +115,11 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        /// <summary>
+        /// The GameObject itself, or the one that a component is on.
+        /// </summary>
+        internal static GameObject GameObjectOf(Object obj) => obj is Component component ? component.gameObject : (GameObject)obj;
     }
 
     public sealed class GameObject : Object
