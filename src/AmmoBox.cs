@@ -55,7 +55,7 @@ namespace RenraTro.SurvivalEndlessGame
 
         /// <summary>
         /// Outputs 0 and 0 unless the character is tagged Player and holds a magazine-based weapon
-        /// that has WeaponAmmo.
+        /// that has WeaponAmmo of the box's ammo.
         /// </summary>
         protected virtual void GetAmmoRefillInfo(out int finalPrice, out int ammoQuantity)
         {
@@ -67,7 +67,7 @@ namespace RenraTro.SurvivalEndlessGame
                 return;
             }
 
-            if (!_currentCharacter.CompareTag("Player") || characterHandleWeapon.CurrentWeapon == null || !characterHandleWeapon.CurrentWeapon.MagazineBased || characterHandleWeapon.CurrentWeapon.WeaponAmmo == null)
+            if (!_currentCharacter.CompareTag("Player") || characterHandleWeapon.CurrentWeapon == null || !characterHandleWeapon.CurrentWeapon.MagazineBased || characterHandleWeapon.CurrentWeapon.WeaponAmmo == null || characterHandleWeapon.CurrentWeapon.WeaponAmmo.AmmoID != shotgunAmmo.ItemID)
             {
                 return;
             }

@@ -77,6 +77,11 @@ namespace RenraTro.SurvivalEndlessGame
                         spawner.Spawn(enemySpawnData.Enemy);
                         CurrentWave.IncrementSpawnedEnemiesCount();
                     }
+                    else
+                    {
+                        EnemiesAlive -= 1;
+                        CheckForEnemiesAlive();
+                    }
                 }
             }
         }

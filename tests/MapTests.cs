@@ -47,6 +47,10 @@ public class MapTests : GameTest, MMEventListener<MMGameEvent>
         EnemyData grunt = Find<WaveManager>().CurrentWave.EnemySpawnSequence[0].Enemy;
         Assert.True(spawner.IsEnemyPermittedToSpawn(grunt));
         Assert.False(Engine.Set(spawner, "permittedEnemies", new EnemyData[0]).IsEnemyPermittedToSpawn(grunt));
+        // When no spawner takes the wave's enemies, the wave still ends.
+        Engine.Set(UnityEngine.Object.FindObjectsOfType<EnemySpawner>().Single(s => s != spawner), "permittedEnemies", new EnemyData[0]);
+        Assert.Contains("Wave: Wave 2\n", Game.Run("wait 8"));
+        Assert.Empty(Game.Enemies());
     }
 
     [Fact]
@@ -86,6 +90,10 @@ public class MapTests : GameTest, MMEventListener<MMGameEvent>
         player.CurrentWeapon.MagazineBased = false;
         Assert.Contains("refill ammo $0", Game.Run("box"));
         player.CurrentWeapon.MagazineBased = true;
+        player.CurrentWeapon.WeaponAmmo.AmmoID = "RifleRounds";
+        Assert.Contains("refill ammo $0", Game.Run("box"));
+        Assert.Contains("Money: 5\n", Game.Run("use"));
+        player.CurrentWeapon.WeaponAmmo.AmmoID = "ShotgunShells";
         player.gameObject.tag = "Untagged";
         Assert.Contains("refill ammo $0", Game.Run("box"));
     }
