@@ -42,11 +42,11 @@ namespace RenraTro.SurvivalEndlessGame
             {
                 // Shows the countdown and starts it from the wave manager's current
                 // TimeTillWaveStart. WaveStarted hides it again.
-                case "WavePrepared":
+                case GameEvents.WavePreparedEventName:
                     SetWaveCountdownVisible(true);
                     waveCountdown.InitiateCountdown(MMSingleton<EndlessGameMode>.Instance.WaveManager.TimeTillWaveStart);
                     break;
-                case "WaveStarted":
+                case GameEvents.WaveStartedEventName:
                     SetWaveCountdownVisible(false);
                     break;
             }

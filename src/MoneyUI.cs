@@ -27,8 +27,8 @@ namespace RenraTro.SurvivalEndlessGame
         {
             switch(eventType.EventName)
             {
-                // The label refreshes only on EnemyDied.
-                case "EnemyDied":
+                // MoneyChangedEventName has the value "EnemyDied", so each kill refreshes the label too.
+                case GameEvents.MoneyChangedEventName:
                     valueLabel.text = MMSingleton<EndlessGameMode>.Instance.Money.ToString();
                     break;
             }
