@@ -69,7 +69,6 @@ namespace RenraTro.SurvivalEndlessGame.UI
                         activeAmmoUI = ammoPool[i];
                     }
 
-                    activeAmmoUI = ammoPool[i];
                     activeAmmoUI.SetSprites(activeBulletSprite, inactiveBulletSprite);
                     activeAmmoUI.gameObject.SetActive(true);
                     activeAmmoUI.SetState(weapon.CurrentAmmoLoaded > i);
