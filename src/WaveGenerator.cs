@@ -24,11 +24,11 @@ namespace RenraTro.SurvivalEndlessGame
             CalculateExtraSpawnPoints(waveNumber);
 
             Wave wave = new Wave(waveNumber);
-            GenerateEnemies(ref wave);
+            GenerateEnemies(wave);
             return wave;
         }
 
-        private void GenerateEnemies(ref Wave wave)
+        private void GenerateEnemies(Wave wave)
         {
             int spawnPoints = generationSettings.InitialSpawnPoints + extraSpawnPoints;
 
